@@ -673,7 +673,7 @@ namespace MPx220_Tweaker
             RegistryKey key19 = Registry.CurrentUser;
             RegistryKey key20 = Registry.CurrentUser;
             RegistryKey key22 = Registry.LocalMachine;
-            RegistryKey key23 = Registry.LocalMachine;
+            RegistryKey key23 = Registry.CurrentUser;
             RegistryKey key24 = Registry.LocalMachine;
             textBox1.Hide();
             key = key.CreateSubKey(@"SOFTWARE\ZALREFEN\MPx220 Tweaker", true);
@@ -1780,7 +1780,7 @@ namespace MPx220_Tweaker
                     key3 = key3.CreateSubKey(@"SOFTWARE\ZALREFEN\MPx220 Tweaker", true);
                     if (key3.GetValue("Restart", -1).ToString() != "1")
                         key3.SetValue("Restart", 1);
-                    key = key.OpenSubKey(@"ControlPanel\MainLCD", true);
+                    key = key1.OpenSubKey(@"ControlPanel\MainLCD", true);
                     key.SetValue("ClearType", 0);
                     listView1.FocusedItem.SubItems[1].Text = "Да";
                 }
@@ -1789,7 +1789,7 @@ namespace MPx220_Tweaker
                     key3 = key3.CreateSubKey(@"SOFTWARE\ZALREFEN\MPx220 Tweaker", true);
                     if (key3.GetValue("Restart", -1).ToString() != "1")
                         key3.SetValue("Restart", 1);
-                    key = key.OpenSubKey(@"ControlPanel\MainLCD", true);
+                    key = key1.OpenSubKey(@"ControlPanel\MainLCD", true);
                     key.SetValue("ClearType", 1);
                     listView1.FocusedItem.SubItems[1].Text = "Нет";
                 }
