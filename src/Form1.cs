@@ -440,6 +440,11 @@ namespace MPx220_Tweaker
 		{
 		    try
 		    {
+		        // Как на телефоне: ошибка в обработчике события выходит из Application.Run сюда
+		        Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e)
+		        {
+		            System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.Exception).Throw();
+		        };
 		        Application.Run(new Form1());
             }
 		    catch (Exception x)
