@@ -97,6 +97,8 @@ public class Jobs : IDisposable
 
     ListView List { get { return Get<ListView>(form, "listView1"); } }
 
+    static Form Top { get { return Top; } }
+
     string Row(int row)
     {
         return List.Items[row].SubItems[1].Text;
@@ -131,7 +133,7 @@ public class Jobs : IDisposable
     // Выбор в обзоре (Form3): папки по очереди, затем файл
     void Browse(params string[] names)
     {
-        Form3 browser = (Form3)Application.OpenForms[Application.OpenForms.Count - 1];
+        Form3 browser = (Form3)Top;
         foreach (string name in names)
         {
             Get<ListBox>(browser, "listBox1").SelectedItem = name;
@@ -192,7 +194,7 @@ public class Jobs : IDisposable
             Environment.SetEnvironmentVariable("OEMINFO", null);
         }
         Assert.Equal(new[] { 1, 1, 0, 1, 1, 1, 1 }, new[] { 0, 1, 2, 10, 16, 23, 25 }.Select(i => List.Items[i].ImageIndex));
-        Activate(0, DialogResult.Yes);
+        Activate(0);
         Assert.Equal("Этот твик не поддерживается Вашим телефоном!", shown.Last());
         Assert.Null(Value(Registry.LocalMachine, @"SOFTWARE\Arcsoft\Camera", "Saturation"));
         Activate(3, DialogResult.Yes);
@@ -322,7 +324,7 @@ public class Jobs : IDisposable
         Activate(13, DialogResult.Yes);
         Assert.False(form.Enabled);
         Browse(@"Storage\", @"Program Files\", @"Tools\");
-        Assert.Equal(new object[] { "..", "tool.exe" }, Get<ListBox>(Application.OpenForms[Application.OpenForms.Count - 1], "listBox1").Items.Cast<object>());
+        Assert.Equal(new object[] { "..", "tool.exe" }, Get<ListBox>(Top, "listBox1").Items.Cast<object>());
         Browse("..", @"Tools\", "tool.exe");
         Assert.True(form.Enabled);
         Assert.Equal(@"\Storage\Program Files\Tools\tool.exe", form.textBox1.Text);
@@ -344,17 +346,17 @@ public class Jobs : IDisposable
     public void Job06_MissingFileIsRefusedAndTheLogoNeedsLogoBmp()
     {
         Activate(12, DialogResult.Yes);
-        Get<MenuItem>(Application.OpenForms[Application.OpenForms.Count - 1], "menuItem2").PerformClick();
+        Get<MenuItem>(Top, "menuItem2").PerformClick();
         Enter(@"\Storage\nothing.exe");
         Assert.Equal("Файл не найден: укажите файл снова!", shown.Last());
         Assert.True(form.textBox1.Visible);
         Assert.Equal(@"\Windows\camera.exe", Value(Registry.LocalMachine, @"Drivers\BuiltIn\KeyBd", "CameraCommandLine"));
         Enter("");
 
+        Directory.CreateDirectory(@"\Storage\windows");
         File.Delete(@"\Storage\windows\logo.bmp");
         Activate(10, DialogResult.Yes);
         Assert.True(form.Enabled);
-        Directory.CreateDirectory(@"\Storage\windows");
         File.WriteAllText(@"\Storage\windows\logo.bmp", "");
         try
         {
@@ -396,9 +398,9 @@ public class Jobs : IDisposable
         Menu("menuItem18");
         Assert.StartsWith("Д/З - допустимые значения", shown.Last());
         Menu("menuItem3");
-        Assert.IsType<Form4>(Application.OpenForms[Application.OpenForms.Count - 1]);
+        Assert.IsType<Form4>(Top);
         Menu("menuItem19");
-        Assert.IsType<Form2>(Application.OpenForms[Application.OpenForms.Count - 1]);
+        Assert.IsType<Form2>(Top);
     }
 
     [Fact]
@@ -444,7 +446,7 @@ public class Jobs : IDisposable
             typeX = delegate
             {
                 Application.Idle -= typeX;
-                form = (Form1)Application.OpenForms[Application.OpenForms.Count - 1];
+                form = (Form1)Top;
                 Activate(9);
                 form.textBox1.Text = "x";
                 Type xplatUI = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI");
