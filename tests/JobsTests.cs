@@ -97,7 +97,7 @@ public class Jobs : IDisposable
 
     ListView List { get { return Get<ListView>(form, "listView1"); } }
 
-    static Form Top { get { return Top; } }
+    static Form Top { get { return Application.OpenForms[Application.OpenForms.Count - 1]; } }
 
     string Row(int row)
     {
