@@ -101,6 +101,7 @@ namespace MPx220_Tweaker
 			string name = (string)listBox1.SelectedItem;
 			if (name == null)
 				return;
+			string path = folder.TrimEnd('\\') + @"\" + name.TrimEnd('\\');
 			if (name == "..")
 			{
 				folder = folder.Substring(0, folder.LastIndexOf('\\'));
@@ -110,12 +111,11 @@ namespace MPx220_Tweaker
 			}
 			else if (name.EndsWith(@"\"))
 			{
-				folder = folder.TrimEnd('\\') + @"\" + name.TrimEnd('\\');
+				folder = path;
 				Fill();
 			}
 			else
 			{
-				string path = folder.TrimEnd('\\') + @"\" + name;
 				if (Form1.param)
 					form1.label1.Text += (form1.label1.Text == "" ? "" : "\n") + path;
 				else
