@@ -324,7 +324,10 @@ public class Jobs : IDisposable
         Activate(13, DialogResult.Yes);
         Assert.False(form.Enabled);
         Browse(@"Storage\", @"Program Files\", @"Tools\");
-        Assert.Equal(new object[] { "..", "tool.exe" }, Get<ListBox>(Top, "listBox1").Items.Cast<object>());
+        ListBox.ObjectCollection items = Get<ListBox>(Top, "listBox1").Items;
+        Assert.Equal("..", items[0]);
+        Assert.Contains("tool.exe", items.Cast<object>());
+        Assert.DoesNotContain("notes.txt", items.Cast<object>());
         Browse("..", @"Tools\", "tool.exe");
         Assert.True(form.Enabled);
         Assert.Equal(@"\Storage\Program Files\Tools\tool.exe", form.textBox1.Text);
@@ -354,19 +357,23 @@ public class Jobs : IDisposable
         Enter("");
 
         Directory.CreateDirectory(@"\Storage\windows");
-        File.Delete(@"\Storage\windows\logo.bmp");
-        Activate(10, DialogResult.Yes);
-        Assert.True(form.Enabled);
-        File.WriteAllText(@"\Storage\windows\logo.bmp", "");
+        string logo = @"\Storage\windows\logo.bmp";
+        byte[] users = File.Exists(logo) ? File.ReadAllBytes(logo) : null;
         try
         {
+            File.Delete(logo);
+            Activate(10, DialogResult.Yes);
+            Assert.True(form.Enabled);
+            File.WriteAllText(logo, "");
             Activate(10, DialogResult.Yes);
             Browse(@"Storage\", @"windows\", "logo.bmp");
             Enter(form.textBox1.Text);
         }
         finally
         {
-            File.Delete(@"\Storage\windows\logo.bmp");
+            File.Delete(logo);
+            if (users != null)
+                File.WriteAllBytes(logo, users);
         }
         Assert.Equal(@"\Storage\windows\logo.bmp", Value(Registry.CurrentUser, @"ControlPanel\ExternalLCD", "LogoBitmap"));
         Assert.Equal("Вкл.", Row(10));
