@@ -697,7 +697,7 @@ namespace MPx220_Tweaker
                 else
                     key.SetValue("ShowStartupDialog", 1);
             }
-            key1 = key1.OpenSubKey(@"SOFTWARE\Arcsoft\Camera", true);
+            key1 = key1.CreateSubKey(@"SOFTWARE\Arcsoft\Camera", true);
             listView1.Items[0].SubItems[1].Text = "Нет";
             if (key1.GetValue("Saturation", -1).ToString() == "3")
             {
@@ -711,9 +711,9 @@ namespace MPx220_Tweaker
             {
                 listView1.Items[1].SubItems[1].Text = "Вкл.";
             }
-            key7 = key7.OpenSubKey(@"ControlPanel\Phone", true);
+            key7 = key7.CreateSubKey(@"ControlPanel\Phone", true);
             listView1.Items[2].SubItems[1].Text = key7.GetValue("CallHistoryMax", -1).ToString();
-            key2 = key2.OpenSubKey(@"System\GWE", true);
+            key2 = key2.CreateSubKey(@"System\GWE", true);
             if (key2.GetValue("Animate", -1).ToString() == "1")
             {
                 listView1.Items[3].SubItems[1].Text = "Да";
@@ -722,7 +722,7 @@ namespace MPx220_Tweaker
             {
                 listView1.Items[3].SubItems[1].Text = "Нет";
             }
-            key3 = key3.OpenSubKey(@"SOFTWARE\Microsoft\RIL", true);
+            key3 = key3.CreateSubKey(@"SOFTWARE\Microsoft\RIL", true);
             if (key3.GetValue("GPRSNOATTACH", -1).ToString() == "1")
             {
                 listView1.Items[4].SubItems[1].Text = "Да";
@@ -731,13 +731,13 @@ namespace MPx220_Tweaker
             {
                 listView1.Items[4].SubItems[1].Text = "Нет";
             }
-            key4 = key4.OpenSubKey(@"Security\Policies\Policies", true);
+            key4 = key4.CreateSubKey(@"Security\Policies\Policies", true);
             listView1.Items[5].SubItems[1].Text = "Нет";
             if (key4.GetValue("0000101a", -1).ToString() == "1")
             {
                 listView1.Items[5].SubItems[1].Text = "Да";
             }
-            key5 = key5.OpenSubKey(@"System\CurrentControlSet\Control\Power\State", true);
+            key5 = key5.CreateSubKey(@"System\CurrentControlSet\Control\Power\State", true);
             if (key5.GetValue("Bluetooth", -1).ToString() == "0")
             {
                 listView1.Items[6].SubItems[1].Text = "Да";
@@ -746,13 +746,13 @@ namespace MPx220_Tweaker
             {
                 listView1.Items[6].SubItems[1].Text = "Нет";
             }
-            key6 = key6.OpenSubKey(@"nls\overrides", true);
+            key6 = key6.CreateSubKey(@"nls\overrides", true);
             listView1.Items[7].SubItems[1].Text = "Да";
             if (key6.GetValue("SSDte", -1).ToString() == "dd.MM.yyyy")
             {
                 listView1.Items[7].SubItems[1].Text = "Нет";
             }
-            key8 = key8.OpenSubKey(@"ControlPanel\Sounds\Shutdown", true);
+            key8 = key8.CreateSubKey(@"ControlPanel\Sounds\Shutdown", true);
             if (key8.GetValue("on", -1).ToString() == "0")
             {
                 listView1.Items[8].SubItems[1].Text = "Да";
@@ -761,9 +761,9 @@ namespace MPx220_Tweaker
             {
                 listView1.Items[8].SubItems[1].Text = "Нет";
             }
-            key9 = key9.OpenSubKey(@"Software\Microsoft\Internet Explorer\Main", true);
+            key9 = key9.CreateSubKey(@"Software\Microsoft\Internet Explorer\Main", true);
             listView1.Items[9].SubItems[1].Text = (int.Parse(key9.GetValue("ZoomSetting", -1).ToString()) + 1).ToString();
-            key10 = key10.OpenSubKey(@"ControlPanel\ExternalLCD", true);
+            key10 = key10.CreateSubKey(@"ControlPanel\ExternalLCD", true);
             if (key10.GetValue("FlipLogo", -1).ToString() == "0")
             {
                 listView1.Items[10].SubItems[1].Text = "Выкл.";
@@ -772,41 +772,41 @@ namespace MPx220_Tweaker
             {
                 listView1.Items[10].SubItems[1].Text = "Вкл.";
             }
-            key11 = key11.OpenSubKey(@"nls", true);
+            key11 = key11.CreateSubKey(@"nls", true);
             listView1.Items[11].SubItems[1].Text = "Выкл.";
             if (key11.GetValue("DefaultACP", -1).ToString() == "866")
             {
                 listView1.Items[11].SubItems[1].Text = "Вкл.";
             }
-            key12 = key12.OpenSubKey(@"Drivers\BuiltIn\KeyBd", true);
+            key12 = key12.CreateSubKey(@"Drivers\BuiltIn\KeyBd", true);
             listView1.Items[12].SubItems[1].Text = "Вкл.";
             if (key12.GetValue("CameraCommandLine", -1).ToString() == @"\Windows\camera.exe")
             {
                 listView1.Items[12].SubItems[1].Text = "Выкл.";
             }
-            key13 = key13.OpenSubKey(@"Drivers\BuiltIn\KeyBd", true);
+            key13 = key13.CreateSubKey(@"Drivers\BuiltIn\KeyBd", true);
             listView1.Items[13].SubItems[1].Text = "Вкл.";
             if (key13.GetValue("HomeKeyAppName", -1).ToString() == @"\Windows\gotomww.exe")
             {
                 listView1.Items[13].SubItems[1].Text = "Выкл.";
             }
-            key14 = key14.OpenSubKey(@"Drivers\BuiltIn\KeyBd", true);
+            key14 = key14.CreateSubKey(@"Drivers\BuiltIn\KeyBd", true);
             listView1.Items[14].SubItems[1].Text = "Вкл.";
             if (key14.GetValue("VSCommandLine", -1).ToString() == @"\Windows\VoiceSignalLauncher.exe")
             {
                 listView1.Items[14].SubItems[1].Text = "Выкл.";
             }
-            key15 = key15.OpenSubKey(@"SOFTWARE\Microsoft\Splash Screen", true);
+            key15 = key15.CreateSubKey(@"SOFTWARE\Microsoft\Splash Screen", true);
             listView1.Items[15].SubItems[1].Text = "Нет";
             if (key15.GetValue("CarrierShutdownTimeout", -1).ToString() == "0")
             {
                 listView1.Items[15].SubItems[1].Text = "Да";
             }
-            key16 = key16.OpenSubKey(@"ControlPanel\Backlight", true);
+            key16 = key16.CreateSubKey(@"ControlPanel\Backlight", true);
             listView1.Items[16].SubItems[1].Text =
                 (int.Parse(key16.GetValue("CMCS_SLCDTimeout", -1).ToString()) / 1000).ToString();
             key17 =
-                key17.OpenSubKey("Software\\Microsoft\\Internet Explorer\\International", true);
+                key17.CreateSubKey("Software\\Microsoft\\Internet Explorer\\International", true);
             if (key17.GetValue("Default_CodePage", -1).ToString() == "1251")
             {
                 listView1.Items[17].SubItems[1].Text = "Да";
@@ -815,16 +815,16 @@ namespace MPx220_Tweaker
             {
                 listView1.Items[17].SubItems[1].Text = "Нет";
             }
-            key18 = key18.OpenSubKey(@"SOFTWARE\Microsoft\Shell\LowMem", true);
+            key18 = key18.CreateSubKey(@"SOFTWARE\Microsoft\Shell\LowMem", true);
             listView1.Items[18].SubItems[1].Text = "Нет";
-            if (key18.GetValue("ProgramMem", -1).ToString() == "96")
+            if (key18.GetValue("ProgramMem", -1).ToString() == "96" || key18.GetValue("ProgramMem_MPx220TW_Def") != null)
             {
                 listView1.Items[18].SubItems[1].Text = "Да";
             }
-            key19 = key19.OpenSubKey(@"ControlPanel\Accessibility", true);
+            key19 = key19.CreateSubKey(@"ControlPanel\Accessibility", true);
             listView1.Items[19].SubItems[1].Text = key19.GetValue("SHBoxTimeout", -1).ToString();
             listView1.Items[20].SubItems[1].Text = key19.GetValue("CharTimeout", -1).ToString();
-            key20 = key20.OpenSubKey(@"ControlPanel\Sounds\SystemDefault", true);
+            key20 = key20.CreateSubKey(@"ControlPanel\Sounds\SystemDefault", true);
             if (key20.GetValue("Category", -1).ToString() == "Ring")
             {
                 listView1.Items[21].SubItems[1].Text = "Да";
@@ -834,13 +834,13 @@ namespace MPx220_Tweaker
                 listView1.Items[21].SubItems[1].Text = "Нет";
             }
             listView1.BringToFront();
-            key22 = key22.OpenSubKey(@"SOFTWARE\Microsoft\Shell\Rai\:MSTNOTES", true);
+            key22 = key22.CreateSubKey(@"SOFTWARE\Microsoft\Shell\Rai\:MSTNOTES", true);
             listView1.Items[23].SubItems[1].Text = "Вкл.";
             if (key22.GetValue("1", -1).ToString() == ":MSPOUTLOOK notes")
             {
                 listView1.Items[23].SubItems[1].Text = "Выкл.";
             }
-            key23 = key23.OpenSubKey(@"ControlPanel\MainLCD", true);
+            key23 = key23.CreateSubKey(@"ControlPanel\MainLCD", true);
             if (key23.GetValue("ClearType", -1).ToString() == "0")
             {
                 listView1.Items[24].SubItems[1].Text = "Да";
@@ -849,7 +849,7 @@ namespace MPx220_Tweaker
             {
                 listView1.Items[24].SubItems[1].Text = "Нет";
             }
-            key24 = key24.OpenSubKey(@"SOFTWARE\Microsoft\Shell\Rai\:MSQuickApp", true);
+            key24 = key24.CreateSubKey(@"SOFTWARE\Microsoft\Shell\Rai\:MSQuickApp", true);
             listView1.Items[25].SubItems[1].Text = "Вкл.";
             if (key24.GetValue("1", -1).ToString() == "quickapp.exe")
             {
@@ -982,9 +982,9 @@ namespace MPx220_Tweaker
                         if (key3.GetValue("Restart", -1).ToString() != "1")
                             key3.SetValue("Restart", 1);
                         key = key.OpenSubKey(@"SOFTWARE\Arcsoft\Camera", true);
-                        key.DeleteValue("Saturation");
-                        key.DeleteValue("Hue");
-                        key.DeleteValue("Sharpness");
+                        key.DeleteValue("Saturation", false);
+                        key.DeleteValue("Hue", false);
+                        key.DeleteValue("Sharpness", false);
                         listView1.FocusedItem.SubItems[1].Text = "Нет";
                     }
                 }
@@ -1122,7 +1122,7 @@ namespace MPx220_Tweaker
                     if (key3.GetValue("Restart", -1).ToString() != "1")
                         key3.SetValue("Restart", 1);
                     key = key.OpenSubKey(@"Security\Policies\Policies", true);
-                    key.DeleteValue("0000101a");
+                    key.DeleteValue("0000101a", false);
                     listView1.FocusedItem.SubItems[1].Text = "Нет";
                 }
             }
@@ -1201,7 +1201,7 @@ namespace MPx220_Tweaker
                             menuItem12.Enabled = false;
                             menuItem13.Enabled = false;
                             listView1.Enabled = false;
-                            textBox1.Text = key.GetValue("SSDte").ToString();
+                            textBox1.Text = key.GetValue("SSDte", "").ToString();
                             textBox1.Show();
                             textBox1.BringToFront();
                         }
@@ -1857,7 +1857,7 @@ namespace MPx220_Tweaker
                 listView1.SelectedIndices.IndexOf(20) == 0 ||
                 listView1.SelectedIndices.IndexOf(18) == 0)
             {
-                if (e.KeyChar != 8 && e.KeyChar != 'x' && (e.KeyChar > '9' || e.KeyChar < '0'))
+                if (e.KeyChar != 8 && (e.KeyChar > '9' || e.KeyChar < '0'))
                 {
                     e.Handled = true;
                 }

@@ -118,10 +118,15 @@ namespace OpenNETCF.Win32
             key.SetValue(name, value, (Microsoft.Win32.RegistryValueKind)valueKind);
         }
 
-        // Удаление отсутствующего значения - не ошибка
+        // Удаление отсутствующего значения: ArgumentException, кроме throwOnMissingValue = false
         public void DeleteValue(string name)
         {
-            key.DeleteValue(name, false);
+            key.DeleteValue(name);
+        }
+
+        public void DeleteValue(string name, bool throwOnMissingValue)
+        {
+            key.DeleteValue(name, throwOnMissingValue);
         }
     }
 }

@@ -225,10 +225,12 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job04_CameraNoOnAStockPhoneAndClearTypeUnderTheUser()
+    public void Job04_CameraAndPolicyNoOnAStockPhoneAndClearTypeUnderTheUser()
     {
         Activate(0, DialogResult.No);
         Assert.Equal("Нет", Row(0));
+        Activate(5, DialogResult.No);
+        Assert.Equal("Нет", Row(5));
         Activate(24, DialogResult.Yes);
         Assert.Equal(0, Value(Registry.CurrentUser, @"ControlPanel\MainLCD", "ClearType"));
         Assert.Equal("Да", Row(24));
@@ -272,7 +274,7 @@ public class Jobs : IDisposable
             Assert.Equal(inside.ToString(), Row(row));
         }
         Activate(row);
-        Assert.Equal(new[] { true, false, false }, new[] { 'a', '7', '\b' }.Select(key =>
+        Assert.Equal(new[] { true, true, false, false }, new[] { 'a', 'x', '7', '\b' }.Select(key =>
         {
             KeyPressEventArgs press = new KeyPressEventArgs(key);
             Raise(form.textBox1, "OnKeyPress", press);
@@ -312,6 +314,12 @@ public class Jobs : IDisposable
         }
         Assert.Equal(2, shown.Count(text => text.StartsWith("Выход за границы диапазона!")));
         Assert.Equal(10, Value(Registry.LocalMachine, @"SOFTWARE\Microsoft\Shell\LowMem", "ProgramMem"));
+        Assert.Equal("Да", Row(18));
+
+        Registry.LocalMachine.OpenSubKey(@"nls\overrides", true).DeleteValue("SSDte");
+        Activate(7, DialogResult.Yes);
+        Assert.Equal("", form.textBox1.Text);
+        form = Start();
         Assert.Equal("Да", Row(18));
     }
 
