@@ -77,7 +77,7 @@ namespace MPx220_Tweaker
 		public static int col=22;
         public static bool param = false;// параметр добавления ярлыка
         public static string filter = ".exe";
-        public static string patch = @"\";
+        public static string folder = @"\";
 		private Form3 mainForm = null;
 
 		public Form1()
@@ -1300,7 +1300,7 @@ namespace MPx220_Tweaker
                         textBox1.Show();
                         textBox1.BringToFront();
                         filter = ".bmp";
-                        patch = @"\";
+                        folder = @"\";
                         Enabled = false;
                         System.Windows.Forms.Form form3 = new Form3(this);
                         form3.Show();
@@ -1385,7 +1385,7 @@ namespace MPx220_Tweaker
                         textBox1.Show();
                         textBox1.BringToFront();
                         filter = ".exe";
-                        patch = @"\";
+                        folder = @"\";
                         Enabled = false;
                         System.Windows.Forms.Form form3 = new Form3(this);
                         form3.Show();
@@ -1430,7 +1430,7 @@ namespace MPx220_Tweaker
                         textBox1.Show();
                         textBox1.BringToFront();
                         filter = ".exe";
-                        patch = @"\";
+                        folder = @"\";
                         Enabled = false;
                         System.Windows.Forms.Form form3 = new Form3(this);
                         form3.Show();
@@ -1475,7 +1475,7 @@ namespace MPx220_Tweaker
                         textBox1.Show();
                         textBox1.BringToFront();
                         filter = ".exe";
-                        patch = @"\";
+                        folder = @"\";
                         Enabled = false;
                         System.Windows.Forms.Form form3 = new Form3(this);
                         form3.Show();
@@ -1757,7 +1757,7 @@ namespace MPx220_Tweaker
                         textBox1.Show();
                         textBox1.BringToFront();
                         filter = ".exe";
-                        patch = @"\";
+                        folder = @"\";
                         Enabled = false;
                         System.Windows.Forms.Form form3 = new Form3(this);
                         form3.Show();
@@ -1828,7 +1828,7 @@ namespace MPx220_Tweaker
                         textBox1.Show();
                         textBox1.BringToFront();
                         filter = ".exe";
-                        patch = @"\";
+                        folder = @"\";
                         Enabled = false;
                         System.Windows.Forms.Form form3 = new Form3(this);
                         form3.Show();
@@ -2414,7 +2414,7 @@ namespace MPx220_Tweaker
         #region menuItem4_Click (MenuItem - Добавить ярлык)
         private void menuItem4_Click(object sender, System.EventArgs e)
 		{
-		    patch = @"\Storage\windows\Start Menu";
+		    folder = @"\Storage\windows\Start Menu";
 		    filter = ".lnk";
 		    param = true;
 			Enabled = false;

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace MPx220_Tweaker
 {
 	/// <summary>
-	/// Обзор: выбор файла с расширением Form1.filter, начиная с папки Form1.patch.
+	/// Обзор: выбор файла с расширением Form1.filter, начиная с папки Form1.folder.
 	/// </summary>
 	public class Form3 : System.Windows.Forms.Form
 	{
@@ -17,7 +17,7 @@ namespace MPx220_Tweaker
 		private Label label1;
 		private ListBox listBox1;
 		private Form1 form1;
-		private string folder = Form1.patch;
+		private string folder = Form1.folder;
 
 		public Form3(Form1 form1)
 		{
