@@ -855,7 +855,7 @@ namespace MPx220_Tweaker
             {
                 listView1.Items[25].SubItems[1].Text = "Выкл.";
             }
-            if (OpenNETCF.EnvironmentEx.OemInfo.ToString() != "Motorola MPx220")
+            if (OpenNETCF.EnvironmentEx.OemInfo != "Motorola MPx220")
             {
                 listView1.SmallImageList = imageList1;
                 listView1.Items[0].ImageIndex = 1;
@@ -2436,9 +2436,7 @@ namespace MPx220_Tweaker
                         key.SetValue("Restart", 1);
                     RegistryKey key1 = Registry.CurrentUser;
                     key1 = key1.OpenSubKey(@"Software\Microsoft\Shell\StartMRU", true);
-                    string temp = label1.Text;
-                    string[] temp1 = temp.Split('\n');
-                    key1.SetValue("InitialOrder", temp1, RegistryValueKind.MultiString);
+                    key1.SetValue("InitialOrder", label1.Text.Split('\n'), RegistryValueKind.MultiString);
                     listView1.Enabled = true;
                     menuItem1.Enabled = true;
                     menuItem12.Enabled = true;
