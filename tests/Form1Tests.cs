@@ -10,10 +10,10 @@ using Microsoft.Win32;
 using MPx220_Tweaker;
 using Xunit;
 
-// Задания ../shared/JOBS.md на свежем телефоне-заглушке: перед каждым тестом реестр
+// Работа программы на свежем телефоне-заглушке: перед каждым тестом реестр
 // стирается (заглушка OpenNETCF снова создаёт ключи телефона из phone.reg), и Form1
 // запускается, как её запускает Main; окна сообщений отвечаются по таймеру.
-public class Jobs : IDisposable
+public class Form1Tests : IDisposable
 {
     const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
     readonly List<string> shown = new List<string>();
@@ -22,7 +22,7 @@ public class Jobs : IDisposable
     Form answered;
     Form1 form;
 
-    public Jobs()
+    public Form1Tests()
     {
         foreach (RegistryKey root in new[] { Registry.LocalMachine, Registry.CurrentUser })
             foreach (string name in root.GetSubKeyNames())
@@ -152,7 +152,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job01_StartWarnsOnceThenListsThePhonesValues()
+    public void StartWarnsOnceThenListsThePhonesValues()
     {
         Assert.StartsWith("Внимание! Данная программа была написана для Motorola MPx220", shown[0]);
         Assert.Equal(1, Value(Registry.LocalMachine, @"SOFTWARE\ZALREFEN\MPx220 Tweaker", "ShowStartupDialog"));
@@ -164,7 +164,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job01_CancelAtTheWarningQuits()
+    public void CancelAtTheWarningQuits()
     {
         Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ZALREFEN\MPx220 Tweaker", true).DeleteValue("ShowStartupDialog");
         Form1 cancelled = null;
@@ -182,7 +182,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job02_OtherPhonesGetIconsAndRefuseUnsupportedTweaks()
+    public void OtherPhonesGetIconsAndRefuseUnsupportedTweaks()
     {
         Environment.SetEnvironmentVariable("OEMINFO", "HTC Tornado");
         try
@@ -202,7 +202,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job03_DetailsDescribeTheTweakAndTheAssignedProgram()
+    public void DetailsDescribeTheTweakAndTheAssignedProgram()
     {
         Select(9);
         Menu("menuItem1");
@@ -213,7 +213,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job04_YesAndNoWriteTheTweakAndSetTheRestartFlag()
+    public void YesAndNoWriteTheTweakAndSetTheRestartFlag()
     {
         Activate(3, DialogResult.Yes);
         Assert.Equal(1, Value(Registry.LocalMachine, @"System\GWE", "Animate"));
@@ -225,7 +225,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job04_CameraAndPolicyNoOnAStockPhoneAndClearTypeUnderTheUser()
+    public void CameraAndPolicyNoOnAStockPhoneAndClearTypeUnderTheUser()
     {
         Activate(0, DialogResult.No);
         Assert.Equal("Нет", Row(0));
@@ -237,7 +237,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job05_TypedValueIsWrittenAndShown()
+    public void TypedValueIsWrittenAndShown()
     {
         Activate(2);
         Assert.True(form.textBox1.Visible);
@@ -255,7 +255,7 @@ public class Jobs : IDisposable
     [InlineData(16, 5, 60, "6")]
     [InlineData(19, 10, 30000, "5000")]
     [InlineData(20, 10, 3000, "1000")]
-    public void Job05_RangeBoundsEmptyFieldAndDigitFilter(int row, int low, int high, string stock)
+    public void RangeBoundsEmptyFieldAndDigitFilter(int row, int low, int high, string stock)
     {
         foreach (int outside in new[] { low - 1, high + 1 })
         {
@@ -283,7 +283,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job05_Job08_ExtendedModeTypesTheDateFormatAndMemoryPercent()
+    public void ExtendedModeTypesTheDateFormatAndMemoryPercent()
     {
         Activate(7, DialogResult.Yes);
         Activate(18, DialogResult.Yes);
@@ -324,7 +324,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job06_ProgramOnAKeyIsChosenInTheBrowserAndWritten()
+    public void ProgramOnAKeyIsChosenInTheBrowserAndWritten()
     {
         Directory.CreateDirectory(@"\Storage\Program Files\Tools");
         File.WriteAllText(@"\Storage\Program Files\Tools\tool.exe", "");
@@ -354,7 +354,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job06_MissingFileIsRefusedAndTheLogoNeedsLogoBmp()
+    public void MissingFileIsRefusedAndTheLogoNeedsLogoBmp()
     {
         Activate(12, DialogResult.Yes);
         Get<MenuItem>(Top, "menuItem2").PerformClick();
@@ -390,7 +390,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job07_StartScreenShortcutsAreWrittenAsAStringArray()
+    public void StartScreenShortcutsAreWrittenAsAStringArray()
     {
         Directory.CreateDirectory(@"\Storage\windows\Start Menu\Games");
         File.WriteAllText(@"\Storage\windows\Start Menu\Pocket Outlook.LNK", "");
@@ -408,7 +408,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job09_HelpDonateAndAbout()
+    public void HelpDonateAndAbout()
     {
         Menu("menuItem18");
         Assert.StartsWith("Д/З - допустимые значения", shown.Last());
@@ -419,7 +419,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job10_ExitOffersARestartOnlyAfterAChange()
+    public void ExitOffersARestartOnlyAfterAChange()
     {
         Menu("menuItem13");
         Assert.True(form.IsDisposed);
@@ -450,7 +450,7 @@ public class Jobs : IDisposable
     }
 
     [Fact]
-    public void Job11_UnexpectedErrorIsShownLoggedAndEndsTheProgram()
+    public void UnexpectedErrorIsShownLoggedAndEndsTheProgram()
     {
         string log = Path.Combine(Path.GetDirectoryName(typeof(Form1).Assembly.Location), "MPx220_Tweaker_Error.log");
         File.Delete(log);
